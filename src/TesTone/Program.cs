@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace TesTone
+{
+	internal static class Program
+	{
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main(string[] args)
+		{
+			// Visual styles must be enabled before any form is created.
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.Run(new frmMain());
+		}
+	}
+}

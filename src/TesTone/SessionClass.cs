@@ -1,0 +1,299 @@
+using System;
+using System.Threading;
+using SocketTools;
+
+namespace TesTone
+{
+	/// <summary>
+	/// One instance per accepted connection. ThreadMain runs it on its own thread, so Main and
+	/// Handle must be set before the thread starts.
+	/// </summary>
+	public class SessionClass
+	{
+		public frmMain Main;
+		public SocketWrench Socket;
+		public int Handle;
+
+		private bool Terminated;
+		private char[] caDecodeBuf = new char[1024];
+		/// <summary>
+		/// The decode buffer and count live between reads, so a command split across several socket
+		/// reads is still joined into one.
+		/// </summary>
+		private int iDecodeCount;
+
+
+
+		// -- MAIN CLIENT THREAD RUNNING PER ACCEPTED CLIENT - CANNOT PASS PARAMETERS --
+		public void ThreadMain()
+		{
+			try
+			{
+				int iThreadId = 0;
+				string strThreadMsg = null;
+				string sStringRcvd = null;
+				int iBytesRead = 0;
+
+				// -- ID THIS THREAD --
+				iThreadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
+				strThreadMsg = "Thread " + iThreadId.ToString("X") + " (" + System.Threading.Thread.CurrentThread.Name + ")";
+
+				// -- ACCEPT THE CONNECTION --
+				Socket = new SocketWrench();
+				Socket.Initialize();
+				// -- ACCEPT HANDLE VIA -- bool Accept (intHandle)
+				if (!Socket.Accept(this.Handle))
+				{
+					// -- UNABLE TO ACCEPT CONNECTION --
+					Main.RecordError("ThreadMain", strThreadMsg + " unable to accept connection, error " + Socket.LastError.ToString(), 0);
+					return;
+				}
+
+				// -- REGISTER THAT WE HAVE ONE (ADD TO LIST IN MAIN FORM OBJ) --
+				if (!Main.RegisterClient(this, System.Threading.Thread.CurrentThread))
+				{
+					// The socket was already accepted, so it has to be disconnected before
+					// returning when the client limit refuses it.
+					Socket.Disconnect();
+					Main.RecordError("ThreadMain", strThreadMsg + " unable to accept connection, too many active clients", 0);
+					return;
+				}
+
+				// -- RECORD ACCEPTED CONNECTION --
+				Main.RecordSysLogItem("ThreadMain", strThreadMsg + " accepted connection from " + Socket.PeerAddress, 0);
+
+				// -- SIT HERE FOR CONNECTION PROCESSING UNTIL TERMINATED BY APP CLOSE --
+				while (!Terminated)
+				{
+					// -- Have data to read that was received from IP address --
+					if (Socket.IsReadable ==  true)
+					{
+						// -- Read up to 1024 bytes --
+						iBytesRead = Socket.Read(ref sStringRcvd, 1024); 
+						// A read of 0 means the peer closed the connection. Breaking out still
+						// runs the disconnect and unregister steps below.
+						if (iBytesRead == 0)
+						{
+							// -- Connection Closed --
+							Main.RecordSysLogItem("ThreadMain", strThreadMsg + " connection closed by client", 0);
+							break;
+						}
+						else if (iBytesRead == -1)
+						{
+							Main.RecordError("ThreadMain", strThreadMsg + " socket read failed, error " + Socket.LastError.ToString(), 0);
+						}
+
+						if (Main.bEchoIPchars == true)
+						{
+							// -- Echo back received bytes --
+							iBytesRead = Socket.Write(sStringRcvd, iBytesRead);
+							if (iBytesRead == -1)
+							{
+								Main.RecordError("ThreadMain", strThreadMsg + " socket write failed, error " + Socket.LastError.ToString(), 0);
+								break;
+							}
+						}
+
+						CheckRcvd(sStringRcvd);
+					}
+				}
+
+				// -- DISCONNECT FROM CLIENT AND UNREGISTER --
+				Socket.Disconnect();
+				Main.UnregisterClient(this);
+			}
+			catch (Exception ex)
+			{
+				Main.RecordError("ThreadMain", ex.Message, 0);			
+			}
+		}
+
+
+		/// <summary>
+		/// Only sets a flag. The loop sees it on its next pass, and the thread then disconnects and
+		/// unregisters itself.
+		/// </summary>
+		public void Terminate()
+		{
+			// -- STOP PROCESSING --
+			Terminated = true;
+		}
+
+
+
+		// -- CHECK PACKET FROM IP ADDRESS --
+		private void CheckRcvd(string strRcvdData)
+		{
+			try
+			{
+				char cPrevChar;
+				char[] caRcvdData = new char[1024];
+				int iRet, iDataLen;
+
+				iDataLen = strRcvdData.Length;
+				if (iDataLen <= 0)
+				{			
+					return;
+				}
+				// A read of 1024 characters or more is dropped whole, so no command inside it is
+				// decoded.
+				if (iDataLen >= 1024)
+				{
+					//  -- PROBLEM --
+					Main.RecordError("CheckRcvd", "Decode buffer too small for recvd string", 0);
+					return;
+				}
+				else
+				{
+					caRcvdData = strRcvdData.ToCharArray();
+				}
+
+				// -- NOW FILTER FOR COMMANDS - [xx,yy,z] --
+				for (iRet = 0; iRet < iDataLen; iRet++)
+				{
+					cPrevChar = caRcvdData[iRet];
+
+					// -- FIRST GRAB PACKET IN DECODE BUFFER --
+					if (cPrevChar == '[')
+					{
+						// -- START OF COMMAND --
+						iDecodeCount = 1;
+						caDecodeBuf[0] = cPrevChar;
+					}
+					else if (cPrevChar == ']')
+					{
+						// -- END OF COMMMAND --
+						caDecodeBuf[iDecodeCount] = cPrevChar;
+						iDecodeCount++;
+						DecodeMsg();
+					}
+					else
+					{
+						// Characters are kept only after a '['. Text outside brackets is ignored.
+						if ((iDecodeCount > 0) &&
+							(caDecodeBuf[0] == '['))
+						{
+							if (iDecodeCount < 1024)
+							{
+								caDecodeBuf[iDecodeCount] = cPrevChar;
+								iDecodeCount++;
+							}
+							else
+							{							
+								// -- PROBLEM --
+								Main.RecordError("CheckRcvd", "Decode buffer overflow", 0);
+							}
+						}
+					}
+				}
+
+			}
+			catch (Exception ex)
+			{
+				Main.RecordError("CheckRcvd", ex.Message, 0);
+			}
+		}
+
+
+
+		private void DecodeMsg()
+		{
+			try
+			{
+				char cTemp;
+				ushort ushLengthVal;
+				ushort ushVolVal;
+				char cCmnd;
+
+				// -- DECODE RECEIVED MSG --
+				if (iDecodeCount != 9)
+				{
+					// -- MESSAGE LENGTH WRONG --
+					Main.RecordError("DecodeMsg", "Incorrect msg length[" + iDecodeCount.ToString() + "]", 0);
+					return;
+				}
+
+				// -- CHECK MESSAGE START CHAR --
+				if (caDecodeBuf[0] != '[')
+				{
+					// -- FOUND BAD MSG START CHAR --
+					Main.RecordError("DecodeMsg", "Incorrect msg start char[" + caDecodeBuf[0].ToString() + "]", 0);
+					return;
+				}
+
+				// -- CHECK lENGTH VALUE --
+				cTemp = (char)(caDecodeBuf[1] - 0x30);
+				if (cTemp > 9)
+				{
+					// -- FOUND BAD MSG BYTE(1) char --
+					Main.RecordError("DecodeMsg", "Byte(2) invalid[" + caDecodeBuf[1].ToString() + "]", 0);
+					return;
+				}
+				// The first digit is the tens. "45" gives 4*10 + 5 = 45.
+				ushLengthVal = (ushort)(cTemp * 10);
+				cTemp = (char)(caDecodeBuf[2] - 0x30);
+				if (cTemp > 9)
+				{
+					// -- FOUND BAD MSG BYTE(2) char --
+					Main.RecordError("DecodeMsg", "Byte(3) invalid[" + caDecodeBuf[2].ToString() + "]", 0);
+					return;
+				}
+				ushLengthVal += cTemp;
+
+				// -- CHECK COMMA --
+				if (caDecodeBuf[3] != ',')
+				{
+					// -- FOUND BAD MSG BYTE(3) char --
+					Main.RecordError("DecodeMsg", "Comma byte(4) invalid[" + caDecodeBuf[3].ToString() + "]", 0);
+					return;
+				}
+
+				// -- CHECK VOLUME VALUE --
+				cTemp = (char)(caDecodeBuf[4] - 0x30);
+				if (cTemp > 9)
+				{
+					// -- FOUND BAD MSG BYTE(4) char --
+					Main.RecordError("DecodeMsg", "Byte(5) invalid[" + caDecodeBuf[4].ToString() + "]", 0);
+					return;
+				}
+				ushVolVal = (ushort)(cTemp * 10);
+				cTemp = (char)(caDecodeBuf[5] - 0x30);
+				if (cTemp > 9)
+				{
+					// -- FOUND BAD MSG BYTE(5) char --
+					Main.RecordError("DecodeMsg", "Byte(6) invalid[" + caDecodeBuf[5].ToString() + "]", 0);
+					return;
+				}
+				ushVolVal += cTemp;
+				
+				// -- CHECK COMMA --
+				if (caDecodeBuf[6] != ',')
+				{
+					// -- FOUND BAD MSG BYTE(7) char --
+					Main.RecordError("DecodeMsg", "Comma byte(7) invalid[" + caDecodeBuf[6].ToString() + "]", 0);
+					return;
+				}
+
+				// -- OK TO GO , RECORD AND POST MSG --
+				cCmnd = caDecodeBuf[7];
+				
+				string strDataMsg = "Service IP cmnd tone[";
+				strDataMsg += cCmnd.ToString();
+				strDataMsg += "], length[";
+				strDataMsg += ushLengthVal.ToString();
+				strDataMsg += "], vol[";
+				strDataMsg += ushVolVal.ToString();
+				strDataMsg += "]";
+
+				Main.RecordSysLogItem("DecodeMsg", strDataMsg, 0);
+				Main.SoundTone(ushLengthVal, ushVolVal, caDecodeBuf[7]);
+				return;
+			}
+			catch (Exception ex)
+			{
+				Main.RecordError("DecodeMsg", ex.Message, 0);
+			}
+		}
+
+	}
+}
