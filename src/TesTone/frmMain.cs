@@ -671,7 +671,7 @@ namespace TesTone
                 // throws and is only logged. Nothing is saved for that edit.
                 UInt16 duration = Convert.ToUInt16(tbDuration.Text);
 
-                if (duration < 1) { tbDuration.Text = "1"; }
+                if (duration < 1) { duration = 1; tbDuration.Text = "1"; }
                 else if (duration > gcMAX_DURATION) { duration = gcMAX_DURATION; tbDuration.Text = duration.ToString(); }
 
                 string sSettingsFilePath = Application.StartupPath + @"\" + gcFILENAME_PROGCFG;
@@ -775,7 +775,7 @@ namespace TesTone
         {
             try
             {
-                Form myAboutScreen = new frmAbout();
+                Form myAboutScreen = new frmAbout { Main = this };
                 myAboutScreen.ShowDialog();
                 myAboutScreen.Dispose();
             }

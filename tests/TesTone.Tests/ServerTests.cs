@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using SocketTools;
+using Xunit;
+
+namespace TesTone.Tests
+{
+    /// <summary>
+    /// Begins behind the licence check: the listener is set up as frmMain_Load does once the
+    /// licence passes, on this machine's loopback and a free port.
+    /// </summary>
+    public class ServerTests : IDisposable
+    {
+        readonly frmMain form = new frmMain();
+        readonly SocketWrench listener = new SocketWrench();
+        readonly List<TcpClient> clients = new List<TcpClient>();
+        readonly int port;
+
+        public ServerTests()
+        {
+            Beside.Reset();
+            MethodInfo onAccept = typeof(frmMain).GetMethod("Socket_OnAccept", BindingFlags.Instance | BindingFlags.NonPublic);
+            listener.OnAccept += (SocketWrench.OnAcceptEventHandler)Delegate.CreateDelegate(typeof(SocketWrench.OnAcceptEventHandler), form, onAccept);
+            listener.Blocking = false;
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Assert.True(listener.Listen("127.0.0.1", port));
+        }
+
+        public void Dispose()
+        {
+            listener.Disconnect();
+            form.TerminateClients();
+            clients.ForEach(c => c.Close());
+        }
+
+        NetworkStream Connect()
+        {
+            TcpClient client = new TcpClient("127.0.0.1", port);
+            client.ReceiveTimeout = 10000;
+            clients.Add(client);
+            return client.GetStream();
+        }
+
+        static void Send(NetworkStream stream, string text)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(text);
+            stream.Write(bytes, 0, bytes.Length);
+            Thread.Sleep(300);
+        }
+
+        static bool ClosedByServer(NetworkStream stream)
+        {
+            return stream.Read(new byte[16], 0, 16) == 0;
+        }
+
+        [Fact]
+        public void CommandIsLoggedAndPlayed()
+        {
+            Send(Connect(), "[02,05,5]");
+
+            Assert.True(Beside.WaitFor("ActivityLog.txt", "Service IP cmnd tone[5], length[2], vol[5]"));
+            double seconds;
+            double[] amplitudes = Beside.Tone(out seconds, 770, 1336, 697, 1209);
+            Assert.Equal(1.0, seconds, 2);
+            Assert.All(amplitudes.Take(2), a => Assert.InRange(a, 4500, 5500));
+            Assert.All(amplitudes.Skip(2), a => Assert.InRange(a, 0, 100));
+        }
+
+        [Fact]
+        public void MalformedSplitAndEchoedCommands()
+        {
+            form.bEchoIPchars = true;
+            NetworkStream stream = Connect();
+
+            Send(stream, "[0x,05,5]");
+            Assert.True(Beside.WaitFor("ErrorLog.txt", "Byte(3) invalid[x]"));
+            byte[] echo = new byte[9];
+            for (int read = 0; read < 9; ) { read += stream.Read(echo, read, 9 - read); }
+            Assert.Equal("[0x,05,5]", Encoding.ASCII.GetString(echo));
+
+            Send(stream, "[01,0");
+            Send(stream, "0,1]");
+            Assert.True(Beside.WaitFor("ActivityLog.txt", "tone[1], length[1], vol[0]"));
+            Thread.Sleep(1500);
+            Assert.Single(Beside.Read("ActivityLog.txt").Split('\n'), l => l.Contains("Service IP cmnd"));
+            Assert.DoesNotContain("Incorrect msg", Beside.Read("ErrorLog.txt"));
+        }
+
+        [Fact]
+        public void SixthClientIsRefusedAndTerminateEndsEverySession()
+        {
+            // One at a time, as the program registers them.
+            List<NetworkStream> five = new List<NetworkStream>();
+            for (int n = 1; n <= 5; n++)
+            {
+                five.Add(Connect());
+                for (int i = 0; i < 50 && Beside.Read("ActivityLog.txt").Split('\n').Count(l => l.Contains("accepted connection")) < n; i++) { Thread.Sleep(100); }
+            }
+
+            NetworkStream sixth = Connect();
+            Assert.True(ClosedByServer(sixth));
+            Assert.True(Beside.WaitFor("ErrorLog.txt", "unable to accept connection, too many active clients"));
+
+            form.TerminateClients();
+            Assert.All(five, s => Assert.True(ClosedByServer(s)));
+        }
+    }
+}
