@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using SocketTools;
 using Xunit;
 
@@ -95,9 +96,22 @@ namespace TesTone.Tests
             Assert.DoesNotContain("Incorrect msg", Beside.Read("ErrorLog.txt"));
         }
 
-        [Fact]
-        public void SixthClientIsRefusedAndTerminateEndsEverySession()
+        /// <summary>
+        /// File > Disconnect All, answered as a user would: Yes to its question.
+        /// </summary>
+        string DisconnectAll()
         {
+            string asked = null;
+            Beside.OnUiThread(main => Beside.Call(form, "tsmiDisconnectAll_Click", null, EventArgs.Empty),
+                box => { asked = box.Text; box.DialogResult = DialogResult.Yes; });
+            return asked;
+        }
+
+        [Fact]
+        public void SixthClientIsRefusedAndDisconnectAllEndsEverySession()
+        {
+            Assert.Equal("Error", DisconnectAll());
+
             // One at a time, as the program registers them.
             List<NetworkStream> five = new List<NetworkStream>();
             for (int n = 1; n <= 5; n++)
@@ -110,7 +124,8 @@ namespace TesTone.Tests
             Assert.True(ClosedByServer(sixth));
             Assert.True(Beside.WaitFor("ErrorLog.txt", "unable to accept connection, too many active clients"));
 
-            form.TerminateClients();
+            Assert.Equal("Disconnect", DisconnectAll());
+            Assert.Contains("All active client sessions terminated", Beside.Read("ActivityLog.txt"));
             Assert.All(five, s => Assert.True(ClosedByServer(s)));
         }
     }

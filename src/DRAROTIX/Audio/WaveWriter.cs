@@ -94,11 +94,6 @@ namespace DRAROTIX.Audio
     }
 
     // -- PROPERTIES --
-    public int SampleRate
-    {
-      get { return _sampleRate; }
-    }
-
     public bool Stereo
     {
       get { return _stereo; }
