@@ -38,8 +38,7 @@ namespace AMS.Profile
 
     string GetString(string section, string entry)
     {
-      IniData data = Read();
-      return data.Sections.ContainsSection(section) ? data[section][entry] : null;
+      return Read()[section][entry];
     }
 
     IniData Read()

@@ -30,7 +30,10 @@ namespace SocketTools
     public event OnAcceptEventHandler OnAccept;
 
     // -- PROPERTIES --
-    public bool IsInitialized { get; private set; }
+    public bool IsInitialized
+    {
+      get { return false; }
+    }
 
     public bool Blocking { get; set; }
 
@@ -62,7 +65,6 @@ namespace SocketTools
     /// </summary>
     public bool Initialize(string licenseKey)
     {
-      IsInitialized = false;
       LastError = SocketError.NotInitialized;
       LastErrorString = "The runtime license key is not valid for this product";
       return false;
