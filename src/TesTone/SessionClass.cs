@@ -81,6 +81,7 @@ namespace TesTone
 						else if (iBytesRead == -1)
 						{
 							Main.RecordError("ThreadMain", strThreadMsg + " socket read failed, error " + Socket.LastError.ToString(), 0);
+							break;
 						}
 
 						if (Main.bEchoIPchars == true)
@@ -105,6 +106,8 @@ namespace TesTone
 			catch (Exception ex)
 			{
 				Main.RecordError("ThreadMain", ex.Message, 0);			
+				if (Socket != null) { Socket.Disconnect(); }
+				Main.UnregisterClient(this);
 			}
 		}
 
@@ -135,9 +138,9 @@ namespace TesTone
 				{			
 					return;
 				}
-				// A read of 1024 characters or more is dropped whole, so no command inside it is
-				// decoded.
-				if (iDataLen >= 1024)
+				// A read is at most 1024 characters; a longer string is dropped whole, so no command
+				// inside it is decoded.
+				if (iDataLen > 1024)
 				{
 					//  -- PROBLEM --
 					Main.RecordError("CheckRcvd", "Decode buffer too small for recvd string", 0);
@@ -163,9 +166,13 @@ namespace TesTone
 					else if (cPrevChar == ']')
 					{
 						// -- END OF COMMMAND --
-						caDecodeBuf[iDecodeCount] = cPrevChar;
-						iDecodeCount++;
+						if (iDecodeCount < 1024)
+						{
+							caDecodeBuf[iDecodeCount] = cPrevChar;
+							iDecodeCount++;
+						}
 						DecodeMsg();
+						iDecodeCount = 0;
 					}
 					else
 					{

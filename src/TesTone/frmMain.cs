@@ -74,6 +74,10 @@ namespace TesTone
         private SessionInfo[] Client = new SessionInfo[1];
         private int iLastClient;
         private int iActiveClients;
+        /// <summary>
+        /// Guards the table. Client itself is replaced when the table grows, so it cannot be the lock.
+        /// </summary>
+        private readonly object oClientLock = new object();
         private Int32 iLastSessionId;
         private int iServerListenPort = gcDEFAULT_SERVERPORT;
 
@@ -378,14 +382,15 @@ namespace TesTone
                 int i = 0;
 
                 // Sanity check listener socket
+                Monitor.Enter(oClientLock);
                 if (iActiveClients >= gcMAX_CONNECTIONS)
                 {
+                    Monitor.Exit(oClientLock);
                     RecordError("RegisterClient", "Connection rejected, too many clients", gcNO);
                     return false;
                 }
 
                 // Allocate a block in the registry table
-                Monitor.Enter(Client);
                 for (i = 0; i < iLastClient; i++)
                 {
                     if (Client[i].Session == null)
@@ -395,14 +400,13 @@ namespace TesTone
                         // Registers into the first slot freed by UnregisterClient, so the table
                         // only grows when every slot below iLastClient is occupied.
                         iActiveClients++;
-                        Monitor.Exit(Client);
-                        tsslClientCount.Text = iActiveClients.ToString();
+                        Monitor.Exit(oClientLock);
+                        BeginInvoke((MethodInvoker)delegate { tsslClientCount.Text = iActiveClients.ToString(); });
                         return true;
                     }
                 }
 
                 // Expand our array of session objects
-                Monitor.Exit(Client);
                 // Grows the table by exactly one slot and copies the old entries across, so its
                 // length always equals iLastClient + 1 after the growth. The first registration
                 // fills the slot that was allocated in the field initializer.
@@ -414,7 +418,8 @@ namespace TesTone
                 Client[iLastClient].Thread = Thread;
                 iLastClient++;
                 iActiveClients++;
-                tsslClientCount.Text = iActiveClients.ToString();
+                Monitor.Exit(oClientLock);
+                BeginInvoke((MethodInvoker)delegate { tsslClientCount.Text = iActiveClients.ToString(); });
             }
             catch (Exception er)
             {
@@ -441,7 +446,7 @@ namespace TesTone
                 if (iActiveClients == 0 | Session == null) { return false; }
 
                 // Remove the client from the registry table
-                Monitor.Enter(Client);
+                Monitor.Enter(oClientLock);
                 for (i = 0; i < iLastClient; i++)
                 {
                     if (Client[i].Session == Session)
@@ -453,8 +458,8 @@ namespace TesTone
                         break;
                     }
                 }
-                Monitor.Exit(Client);
-                tsslClientCount.Text = iActiveClients.ToString();
+                Monitor.Exit(oClientLock);
+                BeginInvoke((MethodInvoker)delegate { tsslClientCount.Text = iActiveClients.ToString(); });
 
             }
             catch (Exception er)
@@ -474,7 +479,7 @@ namespace TesTone
                 int i = 0;
 
                 // Terminate each of the sessions
-                Monitor.Enter(Client);
+                Monitor.Enter(oClientLock);
                 for (i =0; i < iLastClient; i ++)
                 {
                     // Each session is only asked to Terminate here. This method does not remove
@@ -486,7 +491,7 @@ namespace TesTone
                 // slot 0 after growing the array.
                 iLastClient = 0;
                 iActiveClients = 0;
-                Monitor.Exit(Client);
+                Monitor.Exit(oClientLock);
             }
             catch (Exception er)
             {

@@ -26,6 +26,8 @@ namespace TesTone.Tests
         public ServerTests()
         {
             Beside.Reset();
+            // The window exists, as it does when frmMain_Load starts the listener; this thread is its own.
+            Assert.NotEqual(IntPtr.Zero, form.Handle);
             MethodInfo onAccept = typeof(frmMain).GetMethod("Socket_OnAccept", BindingFlags.Instance | BindingFlags.NonPublic);
             listener.OnAccept += (SocketWrench.OnAcceptEventHandler)Delegate.CreateDelegate(typeof(SocketWrench.OnAcceptEventHandler), form, onAccept);
             listener.Blocking = false;
@@ -94,6 +96,48 @@ namespace TesTone.Tests
             Thread.Sleep(1500);
             Assert.Single(Beside.Read("ActivityLog.txt").Split('\n'), l => l.Contains("Service IP cmnd"));
             Assert.DoesNotContain("Incorrect msg", Beside.Read("ErrorLog.txt"));
+        }
+
+        /// <summary>
+        /// Pumps the form's messages, as its window would, until the status bar shows the count.
+        /// </summary>
+        static string Counted(ToolStripStatusLabel count, string expected)
+        {
+            for (int i = 0; i < 100 && count.Text != expected; i++) { Application.DoEvents(); Thread.Sleep(100); }
+            return count.Text;
+        }
+
+        [Fact]
+        public void ResetClientIsCountedOnTheWindowsThreadAndUnregisteredWithNoReplay()
+        {
+            ToolStripStatusLabel count = Beside.Field<ToolStripStatusLabel>(form, "tsslClientCount");
+            List<Thread> setters = new List<Thread>();
+            count.TextChanged += (s, e) => setters.Add(Thread.CurrentThread);
+            TcpClient client = new TcpClient("127.0.0.1", port);
+
+            Assert.Equal("1", Counted(count, "1"));
+            Send(client.GetStream(), "[01,00,1]");
+            client.Client.LingerState = new LingerOption(true, 0);
+            client.Client.Close();
+
+            Assert.Equal("0", Counted(count, "0"));
+            Assert.All(setters, t => Assert.Same(Thread.CurrentThread, t));
+            Assert.Single(Beside.Read("ActivityLog.txt").Split('\n'), l => l.Contains("Service IP cmnd"));
+        }
+
+        [Fact]
+        public void ClientsRegisteringAtOnceAreAllKept()
+        {
+            for (int round = 0; round < 200; round++)
+            {
+                form.TerminateClients();
+                SessionClass[] sessions = { new SessionClass(), new SessionClass() };
+                Barrier barrier = new Barrier(2);
+                Thread[] threads = sessions.Select(s => new Thread(() => { barrier.SignalAndWait(); form.RegisterClient(s, Thread.CurrentThread); })).ToArray();
+                Array.ForEach(threads, t => t.Start());
+                Array.ForEach(threads, t => t.Join());
+                Assert.All(sessions, s => Assert.True(form.UnregisterClient(s)));
+            }
         }
 
         /// <summary>
