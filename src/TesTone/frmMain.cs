@@ -542,8 +542,8 @@ namespace TesTone
 
             try
             {
-                float lowFreq;
                 float highFreq;
+                float lowFreq;
                 MemoryStream memorystream;
                 DRAROTIX.Audio.SongWriter soundWriter;
 
@@ -562,72 +562,72 @@ namespace TesTone
                 switch (cTone)
                 {
                     case '1':
-                        lowFreq = 1209;
-                        highFreq = 697;
+                        highFreq = 1209;
+                        lowFreq = 697;
                         break;
                     case '2':
-                        lowFreq = 1336;
-                        highFreq = 697;
+                        highFreq = 1336;
+                        lowFreq = 697;
                         break;
                     case '3':
-                        lowFreq = 1477;
-                        highFreq = 697;
+                        highFreq = 1477;
+                        lowFreq = 697;
                         break;
                     case '4':
-                        lowFreq = 1209;
-                        highFreq = 770;
+                        highFreq = 1209;
+                        lowFreq = 770;
                         break;
                     case '5':
-                        lowFreq = 1336;
-                        highFreq = 770;
+                        highFreq = 1336;
+                        lowFreq = 770;
                         break;
                     case '6':
-                        lowFreq = 1477;
-                        highFreq = 770;
+                        highFreq = 1477;
+                        lowFreq = 770;
                         break;
                     case '7':
-                        lowFreq = 1209;
-                        highFreq = 852;
+                        highFreq = 1209;
+                        lowFreq = 852;
                         break;
                     case '8':
-                        lowFreq = 1336;
-                        highFreq = 852;
+                        highFreq = 1336;
+                        lowFreq = 852;
                         break;
                     case '9':
-                        lowFreq = 1477;
-                        highFreq = 852;
+                        highFreq = 1477;
+                        lowFreq = 852;
                         break;
                     case '0':
-                        lowFreq = 1336;
-                        highFreq = 941;
+                        highFreq = 1336;
+                        lowFreq = 941;
                         break;
                     case '*':
-                        lowFreq = 1209;
-                        highFreq = 941;
+                        highFreq = 1209;
+                        lowFreq = 941;
                         break;
                     case '#':
-                        lowFreq = 1477;
-                        highFreq = 941;
+                        highFreq = 1477;
+                        lowFreq = 941;
                         break;
                     case 'A':
                     case 'a':
-                        lowFreq = 1633;
-                        highFreq = 697;
+                        highFreq = 1633;
+                        lowFreq = 697;
                         break;
                     case 'B':
                     case 'b':
-                        lowFreq = 1633;
-                        highFreq = 770;
+                        highFreq = 1633;
+                        lowFreq = 770;
                         break;
                     case 'C':
                     case 'c':
-                        lowFreq = 1633;
-                        highFreq = 852;
+                        highFreq = 1633;
+                        lowFreq = 852;
                         break;
                     case 'D':
                     case 'd':
-                        lowFreq = 1633;
-                        highFreq = 941;
+                        highFreq = 1633;
+                        lowFreq = 941;
                         break;
                     // An unknown character is logged and nothing is played. Lower-case a-d are
                     // accepted alongside upper case, but no other letters are.
@@ -639,12 +639,12 @@ namespace TesTone
                 memorystream = new MemoryStream();
                 soundWriter = new DRAROTIX.Audio.SongWriter(memorystream, gcPLAYBACK_TEMPO_BPM, false);
                 soundWriter.DefaultVolume = Convert.ToInt16(iVolume);
-                soundWriter.AddNote(lowFreq, iDuration);
+                soundWriter.AddNote(highFreq, iDuration);
                 // Rewinding to beat 0 places the second frequency on top of the first over the
                 // same span, which produces the two-tone DTMF chord instead of two notes played
                 // one after the other.
                 soundWriter.CurrentBeat = 0;
-                soundWriter.AddNote(highFreq, iDuration);
+                soundWriter.AddNote(lowFreq, iDuration);
                 // The writer is disposed before playback so the audio data in the stream is
                 // complete. The stream is then rewound to position 0 so that SoundPlayer reads it
                 // from the start.
