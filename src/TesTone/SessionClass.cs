@@ -15,7 +15,7 @@ namespace TesTone
 		public int Handle;
 
 		private bool Terminated;
-		private char[] caDecodeBuf = new char[1024];
+		private char[] caDecodeBuf = new char[frmMain.gcDECODEBUF_SIZE];
 		/// <summary>
 		/// The decode buffer and count live between reads, so a command split across several socket
 		/// reads is still joined into one.
@@ -45,7 +45,7 @@ namespace TesTone
 				if (!Socket.Accept(this.Handle))
 				{
 					// -- UNABLE TO ACCEPT CONNECTION --
-					Main.RecordError("ThreadMain", strThreadMsg + " unable to accept connection, error " + Socket.LastError.ToString(), 0);
+					Main.RecordError("ThreadMain", strThreadMsg + " unable to accept connection, error " + Socket.LastError.ToString(), frmMain.gcNO);
 					return;
 				}
 
@@ -55,12 +55,12 @@ namespace TesTone
 					// The socket was already accepted, so it has to be disconnected before
 					// returning when the client limit refuses it.
 					Socket.Disconnect();
-					Main.RecordError("ThreadMain", strThreadMsg + " unable to accept connection, too many active clients", 0);
+					Main.RecordError("ThreadMain", strThreadMsg + " unable to accept connection, too many active clients", frmMain.gcNO);
 					return;
 				}
 
 				// -- RECORD ACCEPTED CONNECTION --
-				Main.RecordSysLogItem("ThreadMain", strThreadMsg + " accepted connection from " + Socket.PeerAddress, 0);
+				Main.RecordSysLogItem("ThreadMain", strThreadMsg + " accepted connection from " + Socket.PeerAddress, frmMain.gcNO);
 
 				// -- SIT HERE FOR CONNECTION PROCESSING UNTIL TERMINATED BY APP CLOSE --
 				while (!Terminated)
@@ -69,18 +69,18 @@ namespace TesTone
 					if (Socket.IsReadable ==  true)
 					{
 						// -- Read up to 1024 bytes --
-						iBytesRead = Socket.Read(ref sStringRcvd, 1024); 
+						iBytesRead = Socket.Read(ref sStringRcvd, frmMain.gcDECODEBUF_SIZE); 
 						// A read of 0 means the peer closed the connection. Breaking out still
 						// runs the disconnect and unregister steps below.
 						if (iBytesRead == 0)
 						{
 							// -- Connection Closed --
-							Main.RecordSysLogItem("ThreadMain", strThreadMsg + " connection closed by client", 0);
+							Main.RecordSysLogItem("ThreadMain", strThreadMsg + " connection closed by client", frmMain.gcNO);
 							break;
 						}
 						else if (iBytesRead == -1)
 						{
-							Main.RecordError("ThreadMain", strThreadMsg + " socket read failed, error " + Socket.LastError.ToString(), 0);
+							Main.RecordError("ThreadMain", strThreadMsg + " socket read failed, error " + Socket.LastError.ToString(), frmMain.gcNO);
 							break;
 						}
 
@@ -90,7 +90,7 @@ namespace TesTone
 							iBytesRead = Socket.Write(sStringRcvd, iBytesRead);
 							if (iBytesRead == -1)
 							{
-								Main.RecordError("ThreadMain", strThreadMsg + " socket write failed, error " + Socket.LastError.ToString(), 0);
+								Main.RecordError("ThreadMain", strThreadMsg + " socket write failed, error " + Socket.LastError.ToString(), frmMain.gcNO);
 								break;
 							}
 						}
@@ -105,7 +105,7 @@ namespace TesTone
 			}
 			catch (Exception ex)
 			{
-				Main.RecordError("ThreadMain", ex.Message, 0);			
+				Main.RecordError("ThreadMain", ex.Message, frmMain.gcNO);			
 				if (Socket != null) { Socket.Disconnect(); }
 				Main.UnregisterClient(this);
 			}
@@ -140,10 +140,10 @@ namespace TesTone
 				}
 				// A read is at most 1024 characters; a longer string is dropped whole, so no command
 				// inside it is decoded.
-				if (iDataLen > 1024)
+				if (iDataLen > frmMain.gcDECODEBUF_SIZE)
 				{
 					//  -- PROBLEM --
-					Main.RecordError("CheckRcvd", "Decode buffer too small for recvd string", 0);
+					Main.RecordError("CheckRcvd", "Decode buffer too small for recvd string", frmMain.gcNO);
 					return;
 				}
 				else
@@ -166,7 +166,7 @@ namespace TesTone
 					else if (cPrevChar == ']')
 					{
 						// -- END OF COMMMAND --
-						if (iDecodeCount < 1024)
+						if (iDecodeCount < frmMain.gcDECODEBUF_SIZE)
 						{
 							caDecodeBuf[iDecodeCount] = cPrevChar;
 							iDecodeCount++;
@@ -180,7 +180,7 @@ namespace TesTone
 						if ((iDecodeCount > 0) &&
 							(caDecodeBuf[0] == '['))
 						{
-							if (iDecodeCount < 1024)
+							if (iDecodeCount < frmMain.gcDECODEBUF_SIZE)
 							{
 								caDecodeBuf[iDecodeCount] = cPrevChar;
 								iDecodeCount++;
@@ -188,7 +188,7 @@ namespace TesTone
 							else
 							{							
 								// -- PROBLEM --
-								Main.RecordError("CheckRcvd", "Decode buffer overflow", 0);
+								Main.RecordError("CheckRcvd", "Decode buffer overflow", frmMain.gcNO);
 							}
 						}
 					}
@@ -197,7 +197,7 @@ namespace TesTone
 			}
 			catch (Exception ex)
 			{
-				Main.RecordError("CheckRcvd", ex.Message, 0);
+				Main.RecordError("CheckRcvd", ex.Message, frmMain.gcNO);
 			}
 		}
 
@@ -216,7 +216,7 @@ namespace TesTone
 				if (iDecodeCount != 9)
 				{
 					// -- MESSAGE LENGTH WRONG --
-					Main.RecordError("DecodeMsg", "Incorrect msg length[" + iDecodeCount.ToString() + "]", 0);
+					Main.RecordError("DecodeMsg", "Incorrect msg length[" + iDecodeCount.ToString() + "]", frmMain.gcNO);
 					return;
 				}
 
@@ -224,7 +224,7 @@ namespace TesTone
 				if (caDecodeBuf[0] != '[')
 				{
 					// -- FOUND BAD MSG START CHAR --
-					Main.RecordError("DecodeMsg", "Incorrect msg start char[" + caDecodeBuf[0].ToString() + "]", 0);
+					Main.RecordError("DecodeMsg", "Incorrect msg start char[" + caDecodeBuf[0].ToString() + "]", frmMain.gcNO);
 					return;
 				}
 
@@ -233,7 +233,7 @@ namespace TesTone
 				if (cTemp > 9)
 				{
 					// -- FOUND BAD MSG BYTE(1) char --
-					Main.RecordError("DecodeMsg", "Byte(2) invalid[" + caDecodeBuf[1].ToString() + "]", 0);
+					Main.RecordError("DecodeMsg", "Byte(2) invalid[" + caDecodeBuf[1].ToString() + "]", frmMain.gcNO);
 					return;
 				}
 				// The first digit is the tens. "45" gives 4*10 + 5 = 45.
@@ -242,7 +242,7 @@ namespace TesTone
 				if (cTemp > 9)
 				{
 					// -- FOUND BAD MSG BYTE(2) char --
-					Main.RecordError("DecodeMsg", "Byte(3) invalid[" + caDecodeBuf[2].ToString() + "]", 0);
+					Main.RecordError("DecodeMsg", "Byte(3) invalid[" + caDecodeBuf[2].ToString() + "]", frmMain.gcNO);
 					return;
 				}
 				ushLengthVal += cTemp;
@@ -251,7 +251,7 @@ namespace TesTone
 				if (caDecodeBuf[3] != ',')
 				{
 					// -- FOUND BAD MSG BYTE(3) char --
-					Main.RecordError("DecodeMsg", "Comma byte(4) invalid[" + caDecodeBuf[3].ToString() + "]", 0);
+					Main.RecordError("DecodeMsg", "Comma byte(4) invalid[" + caDecodeBuf[3].ToString() + "]", frmMain.gcNO);
 					return;
 				}
 
@@ -260,7 +260,7 @@ namespace TesTone
 				if (cTemp > 9)
 				{
 					// -- FOUND BAD MSG BYTE(4) char --
-					Main.RecordError("DecodeMsg", "Byte(5) invalid[" + caDecodeBuf[4].ToString() + "]", 0);
+					Main.RecordError("DecodeMsg", "Byte(5) invalid[" + caDecodeBuf[4].ToString() + "]", frmMain.gcNO);
 					return;
 				}
 				ushVolVal = (ushort)(cTemp * 10);
@@ -268,7 +268,7 @@ namespace TesTone
 				if (cTemp > 9)
 				{
 					// -- FOUND BAD MSG BYTE(5) char --
-					Main.RecordError("DecodeMsg", "Byte(6) invalid[" + caDecodeBuf[5].ToString() + "]", 0);
+					Main.RecordError("DecodeMsg", "Byte(6) invalid[" + caDecodeBuf[5].ToString() + "]", frmMain.gcNO);
 					return;
 				}
 				ushVolVal += cTemp;
@@ -277,7 +277,7 @@ namespace TesTone
 				if (caDecodeBuf[6] != ',')
 				{
 					// -- FOUND BAD MSG BYTE(7) char --
-					Main.RecordError("DecodeMsg", "Comma byte(7) invalid[" + caDecodeBuf[6].ToString() + "]", 0);
+					Main.RecordError("DecodeMsg", "Comma byte(7) invalid[" + caDecodeBuf[6].ToString() + "]", frmMain.gcNO);
 					return;
 				}
 
@@ -292,13 +292,13 @@ namespace TesTone
 				strDataMsg += ushVolVal.ToString();
 				strDataMsg += "]";
 
-				Main.RecordSysLogItem("DecodeMsg", strDataMsg, 0);
+				Main.RecordSysLogItem("DecodeMsg", strDataMsg, frmMain.gcNO);
 				Main.SoundTone(ushLengthVal, ushVolVal, caDecodeBuf[7]);
 				return;
 			}
 			catch (Exception ex)
 			{
-				Main.RecordError("DecodeMsg", ex.Message, 0);
+				Main.RecordError("DecodeMsg", ex.Message, frmMain.gcNO);
 			}
 		}
 

@@ -20,7 +20,7 @@ namespace TesTone
     {
 			try
 			{
-				lblAbout.Text = "Version 01-00-00-02 - 06/25/2009";
+				lblAbout.Text = "Version " + frmMain.gcVERSION_STRING;
 				lblCmndHelpHeader.Text = "Format: [xx,yy,z]";
 				string strCmndMsg = "xx = duration in 1/2 second intervals (00 to 60)\n\r";
 				strCmndMsg += "yy = volume (00 to 10)\n\r";
@@ -29,7 +29,7 @@ namespace TesTone
 			}
 			catch (Exception ex)
 			{
-				Main.RecordError("frmAbout_Load", ex.Message, 0);
+				Main.RecordError("frmAbout_Load", ex.Message, frmMain.gcNO);
 			}
     }
 

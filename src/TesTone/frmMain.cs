@@ -30,7 +30,7 @@ namespace TesTone
         public const byte gcNO = 0;
         public const byte gcOK = 1;
         public const byte gcFAIL = 0;
-        public const Int32 gcSESSIONID_ROLLOVER = 2147483647;  // Default Max for int32
+        public const Int32 gcSESSIONID_ROLLOVER = Int32.MaxValue;  // Default Max for int32
         public const byte gcMAX_CONNECTIONS = 5;
         public const int gcDEFAULT_SERVERPORT = 1350;     // Server IP port to listen on
         public const int gcDECODEBUF_SIZE = 1*1024;       // 1 Kilobyte size decoding buffer (temporary for processing)
