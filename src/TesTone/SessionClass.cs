@@ -130,7 +130,7 @@ namespace TesTone
 			try
 			{
 				char cPrevChar;
-				char[] caRcvdData = new char[1024];
+				char[] caRcvdData;
 				int iRet, iDataLen;
 
 				iDataLen = strRcvdData.Length;

@@ -410,9 +410,7 @@ namespace TesTone
                 // Grows the table by exactly one slot and copies the old entries across, so its
                 // length always equals iLastClient + 1 after the growth. The first registration
                 // fills the slot that was allocated in the field initializer.
-                SessionInfo[] newClient = new SessionInfo[iLastClient + 1];
-                Array.Copy(Client, newClient, Math.Min(Client.Length, newClient.Length));
-                Client = newClient;
+                Array.Resize(ref Client, iLastClient + 1);
 
                 Client[iLastClient].Session = Session;
                 Client[iLastClient].Thread = Thread;
@@ -441,9 +439,7 @@ namespace TesTone
             try
             {
                 int i = 0;
-                // A non-short-circuit | is used here, so both operands are evaluated. Because both
-                // are plain comparisons, the result is the same as with ||.
-                if (iActiveClients == 0 | Session == null) { return false; }
+                if (iActiveClients == 0 || Session == null) { return false; }
 
                 // Remove the client from the registry table
                 Monitor.Enter(oClientLock);
@@ -512,8 +508,7 @@ namespace TesTone
                 UInt16 duration = Convert.ToUInt16(tbDuration.Text);
                 UInt16 volume = Convert.ToUInt16(tbVolume.Text);
 
-                Button pressedButton = new Button();
-                pressedButton = (Button)sender;
+                Button pressedButton = (Button)sender;
                 // The first character of the button caption is the key sent to SoundTone, so the
                 // Text of each keypad button has to start with a character that SoundTone
                 // recognises.
