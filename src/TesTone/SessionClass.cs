@@ -129,9 +129,9 @@ namespace TesTone
 		{
 			try
 			{
-				char cPrevChar;
+				char cRcvdChar;
 				char[] caRcvdData;
-				int iRet, iDataLen;
+				int i, iDataLen;
 
 				iDataLen = strRcvdData.Length;
 				if (iDataLen <= 0)
@@ -152,23 +152,23 @@ namespace TesTone
 				}
 
 				// -- NOW FILTER FOR COMMANDS - [xx,yy,z] --
-				for (iRet = 0; iRet < iDataLen; iRet++)
+				for (i = 0; i < iDataLen; i++)
 				{
-					cPrevChar = caRcvdData[iRet];
+					cRcvdChar = caRcvdData[i];
 
 					// -- FIRST GRAB PACKET IN DECODE BUFFER --
-					if (cPrevChar == '[')
+					if (cRcvdChar == '[')
 					{
 						// -- START OF COMMAND --
 						iDecodeCount = 1;
-						caDecodeBuf[0] = cPrevChar;
+						caDecodeBuf[0] = cRcvdChar;
 					}
-					else if (cPrevChar == ']')
+					else if (cRcvdChar == ']')
 					{
 						// -- END OF COMMMAND --
 						if (iDecodeCount < frmMain.gcDECODEBUF_SIZE)
 						{
-							caDecodeBuf[iDecodeCount] = cPrevChar;
+							caDecodeBuf[iDecodeCount] = cRcvdChar;
 							iDecodeCount++;
 						}
 						DecodeMsg();
@@ -182,7 +182,7 @@ namespace TesTone
 						{
 							if (iDecodeCount < frmMain.gcDECODEBUF_SIZE)
 							{
-								caDecodeBuf[iDecodeCount] = cPrevChar;
+								caDecodeBuf[iDecodeCount] = cRcvdChar;
 								iDecodeCount++;
 							}
 							else
