@@ -537,8 +537,8 @@ namespace TesTone
 
             try
             {
-                float highFreq;
                 float lowFreq;
+                float highFreq;
                 MemoryStream memorystream;
                 DRAROTIX.Audio.SongWriter soundWriter;
 
